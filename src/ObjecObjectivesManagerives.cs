@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ObjecObjectivesManagerives : MonoBehaviour {
+
+	public string title;
+	public string objectiveText="Objective";
+
+	/// <summary>
+	/// Init replaces any title set in the inspector.
+	/// </summary>
+	public void Init(){
+		title = "Title";
+	}
+}
