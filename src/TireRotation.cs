@@ -12,10 +12,10 @@ public class TireRotation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// Rotate adds to the current rotation, so the growing angle makes the spin speed up each
-		// frame.
+		// Rotate adds to the current rotation, so a step of one degree a frame turns the wheel
+		// steadily.
 		angleX = angleX + 1f;
-		transform.Rotate(angleX,0,0);
+		transform.Rotate(1f,0,0);
 
 			}
 }

@@ -53,9 +53,10 @@ public class _CameraSwitchController : MonoBehaviour
 		if (!m_ShouldSmoothFollow) {
 			m_VehicleCamera.mode = EVP.EdyVehicleCamera.Mode.Fixed;
 
-			// Having no positions leaves the camera fixed and the screen faded out, because the
-			// return skips the fade-in.
+			// Having no positions leaves the camera fixed; the screen still fades back in.
 			if (m_CameraSwitchPositions.Length == 0) {
+				Fading.Instance.fadeSpeed = 1;
+				Fading.Instance.BeginFade(-1);
 				return;
 			}
 

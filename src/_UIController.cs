@@ -46,12 +46,12 @@ public class _UIController : MonoBehaviour {
 	public void NavigateToUI(eGameUIState gameState)
 	{
 		// Only one menu is open at a time: the shown one is pushed after the old top is hidden.
-		d_UIMenus[gameState].SetActive(true);
 		if(NavigationStack.Count != 0)
 		{
 			var _menu = NavigationStack.Pop();
 				_menu.SetActive(false);
 		}
+		d_UIMenus[gameState].SetActive(true);
 		NavigationStack.Push(d_UIMenus[gameState]);
 	}
 

@@ -346,16 +346,16 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void WithNoCameraPositionsTheCameraStaysFixedAndDark () {
+	public void WithNoCameraPositionsTheCameraStaysFixedAndFadesBackIn () {
 		Open ("GameOver");
 		new GameObject ("Fading").AddComponent<Fading> ();
 		var camera = new GameObject ("Camera");
 		var view = camera.AddComponent<EdyVehicleCamera> ();
 		camera.AddComponent<_CameraSwitchController> ().m_CameraSwitchPositions = new Transform[0];
 		camera.AddComponent<CameraSwitchPosition_ViewPresenter> ()._cameraPositions = new Transform[0];
-		Do ("wait 0.1", "call _CameraSwitchController.SwitchCameraView", "wait 1");
+		Do ("wait 0.1", "call _CameraSwitchController.SwitchCameraView", "wait 2");
 		Assert.Equal (EdyVehicleCamera.Mode.Fixed, view.mode);
-		Assert.Equal (1f, Fading.Instance.alpha);
+		Assert.Equal (0f, Fading.Instance.alpha);
 	}
 
 	[Fact]
@@ -378,6 +378,8 @@ public class JobTests {
 		Do ("call _UIController.NavigateToUI 1");
 		Assert.True (Active ("OptionsPanel"));
 		Assert.False (Active ("MainMenuPanel"));
+		Do ("call _UIController.NavigateToUI 1");
+		Assert.True (Active ("OptionsPanel"));
 	}
 
 	[Fact]
@@ -400,10 +402,10 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J21_WheelsSpinFasterEachFrame () {
+	public void J21_WheelsSpinSteadily () {
 		OpenLevel ();
 		Do ("wait 0.1");
-		Assert.Equal (6f, GameObject.Find ("Wheel1").transform.eulerAngles.x);
+		Assert.Equal (3f, GameObject.Find ("Wheel1").transform.eulerAngles.x);
 	}
 
 	[Fact]
