@@ -213,6 +213,6 @@ public static class Program {
 		zone.tag = "traffic";
 		zone.AddComponent<Collider> ();
 		zone.AddComponent<followcar> ();
-		Add<ObjecObjectivesManagerives> ("Objectives");
+		Add<ObjectivesManager> ("Objectives");
 	}
 }

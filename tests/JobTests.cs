@@ -411,7 +411,7 @@ public class JobTests {
 	[Fact]
 	public void J22_ObjectiveInitSetsTheTitle () {
 		OpenLevel ();
-		Do ("call ObjecObjectivesManagerives.Init");
-		Assert.Equal ("Title", Get<ObjecObjectivesManagerives> ("Objectives").title);
+		Do ("call ObjectivesManager.Init");
+		Assert.Equal ("Title", Get<ObjectivesManager> ("Objectives").title);
 	}
 }
