@@ -44,7 +44,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J01_SplashLoadsMainMenuAfterTwoSeconds () {
+	public void SplashLoadsMainMenuAfterTwoSeconds () {
 		Open ("Splash");
 		Do ("wait 1.9");
 		Assert.Equal ("Splash", Frames.scene);
@@ -52,7 +52,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J02_MainMenuSetsUpAdsUnlocksLevelOneAndAsksSignInOnceARun () {
+	public void MainMenuSetsUpAdsUnlocksLevelOneAndAsksSignInOnceARun () {
 		MainMenu.firstTime = true;
 		Open ("MainMenu");
 		Do ("wait 0.1");
@@ -68,14 +68,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J03_PlayOpensVehicleSelection () {
+	public void PlayOpensVehicleSelection () {
 		Open ("MainMenu");
 		Do ("call MainMenu.OnPlayClicked");
 		Assert.Equal ("VehicleSelection", Frames.scene);
 	}
 
 	[Fact]
-	public void J04_EscapeShowsTheExitDialogWithAnInterstitial () {
+	public void EscapeShowsTheExitDialogWithAnInterstitial () {
 		Open ("MainMenu");
 		Do ("key Escape");
 		Assert.True (Active ("ExitDialog"));
@@ -86,13 +86,13 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J05_MoreAppsOpensTheStorePage () {
+	public void MoreAppsOpensTheStorePage () {
 		Open ("MainMenu");
 		Assert.StartsWith ("open ", Do ("call MainMenu.OnMoreApps"));
 	}
 
 	[Fact]
-	public void J06_RemoveAdsPurchaseHidesTheButtonAndLaterInterstitials () {
+	public void RemoveAdsPurchaseHidesTheButtonAndLaterInterstitials () {
 		Open ("MainMenu");
 		Do ("wait 0.1");
 		IAPPlugin.onPurchaseSuccessfullEvent ("dsts.other");
@@ -111,7 +111,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J07_VehicleSelectionShowsOneCarAtATimeWithinFive () {
+	public void VehicleSelectionShowsOneCarAtATimeWithinFive () {
 		Open ("VehicleSelection");
 		Time.timeScale = 0;
 		Do ("wait 0.1");
@@ -140,7 +140,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J08_LevelSelectionLoadsAnUnlockedLevelAndRefusesALockedOne () {
+	public void LevelSelectionLoadsAnUnlockedLevelAndRefusesALockedOne () {
 		Open ("LevelSelection");
 		PlayerPrefs.SetInt ("UnlockedLevel", 2);
 		Do ("wait 0.1");
@@ -164,7 +164,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J09_LocksCoverTheLevelsAboveUnlockedLevel () {
+	public void LocksCoverTheLevelsAboveUnlockedLevel () {
 		Open ("LevelSelection");
 		PlayerPrefs.SetInt ("UnlockedLevel", 3);
 		Do ("wait 0.1");
@@ -173,7 +173,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_AWatchedVideoUnlocksALevel () {
+	public void AWatchedVideoUnlocksALevel () {
 		Open ("LevelSelection");
 		Do ("wait 0.1", "call RewardedVideoManager.ShowVideo");
 		Assert.Contains ("requestRewardVideo " + MoPubAds._HeyZappVideoRewardId, ServiceLog.calls);
@@ -204,7 +204,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J11_TheLevelClockRunsOutUnlessPaused () {
+	public void TheLevelClockRunsOutUnlessPaused () {
 		OpenLevel (3);
 		Do ("wait 1.5");
 		Assert.Equal ("00:28", Get<Text> ("TimerText").text);
@@ -229,7 +229,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J12_PauseStopsTheGameAndItsMenuRestartsOrLeaves () {
+	public void PauseStopsTheGameAndItsMenuRestartsOrLeaves () {
 		OpenLevel ();
 		Do ("call PauseScript.pauseclicked");
 		var music = Get<AudioSource> ("Background Music");
@@ -263,7 +263,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J13_ACrashFailsTheLevel () {
+	public void ACrashFailsTheLevel () {
 		OpenLevel ();
 		Do ("enter Wall");
 		Assert.Equal (0.9f, GameObject.Find ("HealthBar").transform.localScale.x, 5);
@@ -288,7 +288,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J14_TheRampSlowsTimeAndTheFinishCompletesTheLevel () {
+	public void TheRampSlowsTimeAndTheFinishCompletesTheLevel () {
 		OpenLevel ();
 		Do ("enter rampenter");
 		Assert.Equal (0.3f, Time.timeScale);
@@ -300,7 +300,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J15_ParkingInTheSpotCompletesTheLevel () {
+	public void ParkingInTheSpotCompletesTheLevel () {
 		OpenLevel ();
 		Do ("park Parking", "wait 1.9");
 		Assert.Equal ("", PlayerPrefs.GetString ("GameOver"));
@@ -321,7 +321,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J16_LeavingTheFollowZoneFailsTheLevel () {
+	public void LeavingTheFollowZoneFailsTheLevel () {
 		OpenLevel ();
 		Do ("exit traffic");
 		Assert.Equal ("", PlayerPrefs.GetString ("GameOver"));
@@ -332,7 +332,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J17_CameraSwitchCyclesTheFixedViewsThenSmoothFollow () {
+	public void CameraSwitchCyclesTheFixedViewsThenSmoothFollow () {
 		OpenLevel ();
 		Do ("wait 0.1");
 		var camera = Get<EdyVehicleCamera> ("Vehicle Camera");
@@ -359,7 +359,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J18_GarageStatsReachTheVehicleController () {
+	public void GarageStatsReachTheVehicleController () {
 		GarageConstants.currentAcceleration = 1;
 		GarageConstants.currentMaxSpeed = 2;
 		GarageConstants.currentHandling = 3;
@@ -372,7 +372,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J19_NavigatingShowsOneInGameMenu () {
+	public void NavigatingShowsOneInGameMenu () {
 		OpenLevel ();
 		Assert.True (Active ("MainMenuPanel"));
 		Do ("call _UIController.NavigateToUI 1");
@@ -383,7 +383,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J20_TheControlTypeChoosesTheOnScreenControls () {
+	public void TheControlTypeChoosesTheOnScreenControls () {
 		OpenLevel ();
 		Func<string> shown = () => (Active ("ControlButtons") ? "buttons" : "") + (Active ("SteeringWheel") ? "wheel" : "");
 		Assert.Equal ("buttons", shown ());
@@ -402,14 +402,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J21_WheelsSpinSteadily () {
+	public void WheelsSpinSteadily () {
 		OpenLevel ();
 		Do ("wait 0.1");
 		Assert.Equal (3f, GameObject.Find ("Wheel1").transform.eulerAngles.x);
 	}
 
 	[Fact]
-	public void J22_ObjectiveInitSetsTheTitle () {
+	public void ObjectiveInitSetsTheTitle () {
 		OpenLevel ();
 		Do ("call ObjectivesManager.Init");
 		Assert.Equal ("Title", Get<ObjectivesManager> ("Objectives").title);
